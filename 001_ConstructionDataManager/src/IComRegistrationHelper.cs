@@ -1,0 +1,7 @@
+namespace ConstructionDataManager
+{
+	public interface IComRegistrationHelper
+	{
+		string GetUnlockKey(string articleNumber, string serialNumber);
+	}
+}
