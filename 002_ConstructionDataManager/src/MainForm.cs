@@ -6,7 +6,6 @@ using System.IO;
 using System.Resources;
 using System.Windows.Forms;
 using ConstructionDataManager.Blueprint;
-using ConstructionDataManager.DataTypes;
 using ConstructionDataManager.Helper;
 using ConstructionDataManager.Settings;
 
@@ -220,8 +219,8 @@ namespace ConstructionDataManager
       // 
       this.editableListView.AllowDrop = true;
       this.editableListView.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-      general1.CoordOrder = ConstructionDataManager.Settings.CoordOrder.EastNorth;
-      general1.DisplayUnit = ConstructionDataManager.Settings.DisplayUnit.Metre;
+      general1.CoordOrder = ConstructionDataManager.CoordOrder.EastNorth;
+      general1.DisplayUnit = ConstructionDataManager.DisplayUnit.Metre;
       general1.ShowDescriptor = false;
       general1.ShowHeight = false;
       this.editableListView.GeneralSettings = general1;
@@ -632,7 +631,7 @@ namespace ConstructionDataManager
     private void InitializeLanguages()
     {
       MainForm.currLanguage = RegistryAccess.ReadLanguage();
-      string[] langFiles = Language.GetLanguageFiles();
+      ArrayList langFiles = Language.GetLanguageFiles();
 
       foreach (string s in langFiles)
       {
