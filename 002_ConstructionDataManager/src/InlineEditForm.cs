@@ -43,6 +43,14 @@ namespace ConstructionDataManager
 			this.Deactivate += new EventHandler(this.InlineEditForm_Deactivate);
 		}
 
+		/// <summary>
+		/// Keeps the MinimumSize, which Mono's Form does not enforce itself.
+		/// </summary>
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, y, Math.Max(width, this.MinimumSize.Width), Math.Max(height, this.MinimumSize.Height), specified);
+		}
+
 		/// <summary>Tells if the fields hold a value that may be stored.</summary>
 		protected virtual bool IsValid()
 		{
