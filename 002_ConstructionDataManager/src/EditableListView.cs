@@ -1888,9 +1888,8 @@ namespace ConstructionDataManager
                 }
 
                 char[] delimiter = null;
-                // Only '\r' separates lines, so in "\r\n" text each following line starts with
-                // '\n'. The Trim calls further on remove it.
-                string[] lines = text.Split('\r');
+                // Lines end in '\r', '\n' or both; the empty pieces between "\r" and "\n" add nothing.
+                string[] lines = text.Split('\r', '\n');
                 foreach (string line in lines)
                 {
                     if (this.listView.Items.Count >= this.maxPoints)
