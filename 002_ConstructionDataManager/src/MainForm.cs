@@ -871,8 +871,8 @@ namespace ConstructionDataManager
       this.menuEdit_Cut.Enabled = (this.editableListView.SelectedItemsCount > 0);
       this.menuEdit_Copy.Enabled = (this.editableListView.SelectedItemsCount > 0);
       // Paste is offered for Unicode text or CSV clipboard data, the forms the list view's Paste
-      // is handed.
-      this.menuEdit_Paste.Enabled = ((iData.GetDataPresent(DataFormats.UnicodeText) || iData.GetDataPresent(DataFormats.CommaSeparatedValue)));
+      // is handed. Mono gives no data object for an empty clipboard.
+      this.menuEdit_Paste.Enabled = iData != null && ((iData.GetDataPresent(DataFormats.UnicodeText) || iData.GetDataPresent(DataFormats.CommaSeparatedValue)));
       this.menuEdit_Delete.Enabled = (this.editableListView.SelectedItemsCount > 0);
     }
 
@@ -893,7 +893,7 @@ namespace ConstructionDataManager
     private void menuEdit_Paste_Click(object sender, System.EventArgs e)
     {
       IDataObject iData = Clipboard.GetDataObject();
-      this.editableListView.Paste(iData);
+      if (iData != null) { this.editableListView.Paste(iData); }
     }
 
     private void menuEdit_Delete_Click(object sender, System.EventArgs e)
