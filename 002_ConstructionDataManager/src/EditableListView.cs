@@ -2642,8 +2642,8 @@ namespace ConstructionDataManager
         public void ChangeLanguage()
         {
             this.listView.Columns[0].Text = Language.GetText("B_DATA_POINT_ID", "Point ID");
-            this.listView.Columns[1].Text = Language.GetText("B_DATA_NORTH", "North");
-            this.listView.Columns[2].Text = Language.GetText("B_DATA_EAST", "East");
+            // The coordinate headers follow the coordinate order.
+            this.ChangeCoordinates();
             if (heightSubItemIndex != -1)
             {
                 this.listView.Columns[this.heightSubItemIndex].Text = Language.GetText("B_DATA_HEIGHT", "Height");

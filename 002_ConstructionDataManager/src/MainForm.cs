@@ -57,6 +57,8 @@ namespace ConstructionDataManager
     private System.Windows.Forms.MenuItem menuEdit_Paste;
     private System.Windows.Forms.MenuItem menuEdit_SelectAll;
     private System.Windows.Forms.MenuItem menuFile;
+    private System.Windows.Forms.MenuItem menuHelp;
+    private System.Windows.Forms.MenuItem menuHelp_About;
     private System.Windows.Forms.MenuItem menuFile_Exit;
     private System.Windows.Forms.MenuItem menuFile_New;
     private System.Windows.Forms.MenuItem menuFile_Open;
@@ -211,6 +213,8 @@ namespace ConstructionDataManager
       this.menuOptions_Language = new System.Windows.Forms.MenuItem();
       this.menuOptions_UnitsAndCoorOrder = new System.Windows.Forms.MenuItem();
       this.menuOptions = new System.Windows.Forms.MenuItem();
+      this.menuHelp_About = new System.Windows.Forms.MenuItem();
+      this.menuHelp = new System.Windows.Forms.MenuItem();
       this.mainMenu = new System.Windows.Forms.MainMenu(this.components);
       this.statusStrip1.SuspendLayout();
       this.SuspendLayout();
@@ -494,13 +498,27 @@ namespace ConstructionDataManager
             this.menuOptions_UnitsAndCoorOrder});
       this.menuOptions.Text = "Options";
       // 
+      // menuHelp_About
+      // 
+      this.menuHelp_About.Index = 0;
+      this.menuHelp_About.Text = "About";
+      this.menuHelp_About.Click += new System.EventHandler(this.menuHelp_About_Click);
+      // 
+      // menuHelp
+      // 
+      this.menuHelp.Index = 4;
+      this.menuHelp.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.menuHelp_About});
+      this.menuHelp.Text = "?";
+      // 
       // mainMenu
       // 
       this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuFile,
             this.menuEdit,
             this.menuImExport,
-            this.menuOptions});
+            this.menuOptions,
+            this.menuHelp});
       // 
       // MainForm
       // 
@@ -717,6 +735,7 @@ namespace ConstructionDataManager
       this.menuImExport_Export_CSV.Text = Language.GetText("MF_CSV",  "CSV-File");
       this.menuImExport_Export_TXT.Text = Language.GetText("MF_TXT",  "TXT-File");
       this.menuOptions.Text          = Language.GetText("MF_OPTIONS", "Options");
+      this.menuHelp_About.Text       = Language.GetText("B_MNU_ABOUT", this.menuHelp_About.Text);
 
       this.UpdateCaption(true);
       this.editableListView.ChangeLanguage();
@@ -904,6 +923,11 @@ namespace ConstructionDataManager
     private void menuEdit_SelectAll_Click(object sender, System.EventArgs e)
     {
       this.editableListView.SelectAll();
+    }
+
+    private void menuHelp_About_Click(object sender, System.EventArgs e)
+    {
+      using (AboutForm about = new AboutForm()) { about.ShowDialog(this); }
     }
 
     private void menuOptions_Languageitem_click(object sender, System.EventArgs e)

@@ -177,6 +177,41 @@ namespace ConstructionDataManager.Tests
 		}
 
 		[Fact]
+		public void AboutItemShowsTheVersionOfTheAssembly()
+		{
+			using (MainForm form = new MainForm())
+			{
+				string version = null;
+				TestHelper.WhenDialog(about =>
+				{
+					version = TestHelper.Get<Label>(about, "lblVersion").Text;
+					TestHelper.Get<Button>(about, "btnClose").PerformClick();
+				});
+				TestHelper.Call(form, "menuHelp_About_Click", null, null);
+				System.Version expected = typeof(MainForm).Assembly.GetName().Version;
+				Assert.Equal("Version " + expected.Major + "." + expected.Minor + "." + expected.Build, version);
+			}
+		}
+
+		[Fact]
+		public void LanguageSwitchGivesThatLanguagesTexts()
+		{
+			TestHelper.ClearRegistry();
+			using (MainForm form = new MainForm())
+			{
+				MenuItem languages = TestHelper.Get<MenuItem>(form, "menuOptions_Language");
+				Assert.Equal(10, languages.MenuItems.Count);
+				TestHelper.Call(form, "menuOptions_Languageitem_click", languages.MenuItems[0], null);
+				Assert.Equal("Deutsch", RegistryAccess.ReadLanguage());
+				Assert.Equal("Datei", form.Menu.MenuItems[0].Text);
+				Assert.Equal("Ost", TestHelper.Get<ListView>(TestHelper.Get<EditableListView>(form, "editableListView"), "listView").Columns[1].Text);
+				TestHelper.Call(form, "menuOptions_Languageitem_click", languages.MenuItems[1], null);
+				Assert.Equal("File", form.Menu.MenuItems[0].Text);
+			}
+			TestHelper.ClearRegistry();
+		}
+
+		[Fact]
 		public void RegistrationHelpersGiveKeyAndPages()
 		{
 			Assert.Equal("101133101466", RegistrationHelper.GetUnlockKey("123", "456"));
