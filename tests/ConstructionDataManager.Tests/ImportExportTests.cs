@@ -14,31 +14,23 @@ namespace ConstructionDataManager.Tests
 			return point.PointID + "|" + point.East.ToMetreString() + "|" + point.North.ToMetreString() + "|" + point.Height.ToMetreString() + "|" + point.Descriptor;
 		}
 
-		private static EditableListView Open(string extension, FileFormat format, string text)
-		{
-			EditableListView list = new EditableListView(new Form());
-			DisplayUnit unit = DisplayUnit.Metre;
-			Assert.True(list.OpenFromFile(TestHelper.TempFile(extension, text), format, ref unit, true));
-			return list;
-		}
-
 		[Fact]
 		public void DxfImportListsEachPointOnceThroughTheConverter()
 		{
 			string dxf = "0\nSECTION\n2\nENTITIES\n0\nPOINT\n8\n0\n10\n1.5\n20\n2.5\n30\n3\n0\nLINE\n10\n9\n20\n9\n" +
 				"0\nPOINT\n10\n4\n20\n5\n30\n6\n0\nPOINT\n10\n1.5\n20\n2.5\n30\n3\n0\nENDSEC\n0\nEOF\n";
-			EditableListView list = Open(".dxf", FileFormat.DXF, dxf);
+			EditableListView list = TestHelper.Open(".dxf", FileFormat.DXF, dxf);
 			Assert.Equal(2, list.ItemsCount);
 			Assert.Equal("1|1.500|2.500|3.000|", Row(list, 0));
 			Assert.Equal("2|4.000|5.000|6.000|", Row(list, 1));
-			Assert.Equal(0, Open(".dxf", FileFormat.DXF, "0\nSECTION\n2\nENTITIES\n0\nENDSEC\n0\nEOF\n").ItemsCount);
+			Assert.Equal(0, TestHelper.Open(".dxf", FileFormat.DXF, "0\nSECTION\n2\nENTITIES\n0\nENDSEC\n0\nEOF\n").ItemsCount);
 		}
 
 		[Fact]
 		public void CsvImportReadsHeightOrDescriptorAndClearsRepeatedIDs()
 		{
 			TestHelper.WhenDialog(box => box.Close());
-			EditableListView list = Open(".csv", FileFormat.CSV, "P1,1.5,2.5,3\r\nP2,4,5,kerb,x\r\nP1,7,\r\n");
+			EditableListView list = TestHelper.Open(".csv", FileFormat.CSV, "P1,1.5,2.5,3\r\nP2,4,5,kerb,x\r\nP1,7,\r\n");
 			Assert.Equal("P1|1.500|2.500|3.000|", Row(list, 0));
 			Assert.Equal("P2|4.000|5.000|-|kerb", Row(list, 1));
 			Assert.Equal("|-|-|-|", Row(list, 2));
@@ -47,7 +39,7 @@ namespace ConstructionDataManager.Tests
 		[Fact]
 		public void TxtImportSplitsOnSpacesOrTabs()
 		{
-			EditableListView list = Open(".txt", FileFormat.Text, "P1  1.5 2,5   wall\nP2 4 5 6 fence\n");
+			EditableListView list = TestHelper.Open(".txt", FileFormat.Text, "P1  1.5 2,5   wall\nP2 4 5 6 fence\n");
 			Assert.Equal("P1|1.500|2.500|-|wall", Row(list, 0));
 			Assert.Equal("P2|4.000|5.000|6.000|fence", Row(list, 1));
 		}
@@ -60,7 +52,7 @@ namespace ConstructionDataManager.Tests
 			EditableListView list = TestHelper.ListWith("P1\t1.5\t2.5\t3\twall\r\nP2\t-4\t5\r\n");
 			string path = TestHelper.TempFile(extension, "");
 			Assert.True(list.SaveToFile(path, format));
-			EditableListView back = Open(extension, format, File.ReadAllText(path));
+			EditableListView back = TestHelper.Open(extension, format, File.ReadAllText(path));
 			Assert.Equal(Row(list, 0), Row(back, 0));
 			Assert.Equal("P2|-4.000|5.000|-|", Row(back, 1));
 		}

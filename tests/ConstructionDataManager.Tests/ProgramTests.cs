@@ -65,6 +65,19 @@ namespace ConstructionDataManager.Tests
 		}
 
 		[Fact]
+		public void EmptyPointIDStopsASave()
+		{
+			EditableListView list = TestHelper.ListWith("P1\t1\t2\r\n\t3\t4\r\n");
+			string path = TestHelper.TempFile(".gsi", "");
+			string message = null;
+			TestHelper.WhenDialog(box => { message = box.Text; box.Close(); });
+			Assert.False(list.SaveToFile(path, FileFormat.GSI));
+			Assert.Equal("Invalid PointID", message);
+			Assert.Equal("", File.ReadAllText(path));
+			Assert.True(TestHelper.Get<ListView>(list, "listView").Items[1].Selected);
+		}
+
+		[Fact]
 		public void SettingsDialogChangesTheListAndIsStoredInTheRegistry()
 		{
 			TestHelper.ClearRegistry();

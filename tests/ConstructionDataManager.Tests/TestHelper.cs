@@ -66,13 +66,19 @@ namespace ConstructionDataManager.Tests
 			return path;
 		}
 
-		/// <summary>A list view filled from tab-separated text, as TXT import does.</summary>
-		public static EditableListView ListWith(string text)
+		/// <summary>A list view filled from a file of the given format, as an import does.</summary>
+		public static EditableListView Open(string extension, FileFormat format, string text)
 		{
 			EditableListView list = new EditableListView(new Form());
 			DisplayUnit unit = DisplayUnit.Metre;
-			Assert.True(list.OpenFromFile(TempFile(".txt", text), FileFormat.Text, ref unit, true));
+			Assert.True(list.OpenFromFile(TempFile(extension, text), format, ref unit, true));
 			return list;
+		}
+
+		/// <summary>A list view filled from tab-separated text, as TXT import does.</summary>
+		public static EditableListView ListWith(string text)
+		{
+			return Open(".txt", FileFormat.Text, text);
 		}
 	}
 }
