@@ -1054,11 +1054,13 @@ namespace ConstructionDataManager
     private void menuImExport_Export_CSV_Click(object sender, System.EventArgs e)
     {
       this.SaveFileWithDialog(this.fileCSVFilter, "Export");
+      this.UpdateCaption(true);
     }
 
     private void menuImExport_Export_TXT_Click(object sender, System.EventArgs e)
     {
       this.SaveFileWithDialog(this.fileTXTFilter, "Export");
+      this.UpdateCaption(true);
     }
   }
 }

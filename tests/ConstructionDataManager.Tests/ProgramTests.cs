@@ -190,6 +190,19 @@ namespace ConstructionDataManager.Tests
 		}
 
 		[Fact]
+		public void DataViewerFitsASinglePoint()
+		{
+			EditableListView list = TestHelper.ListWith("P1\t123.456\t654.321\r\n");
+			using (BlueprintForm viewer = new BlueprintForm(list.GetAllPointData(), new General()))
+			{
+				viewer.Show();
+				Application.DoEvents();
+				float viewFactor = TestHelper.Get<float>(viewer, "viewFactor");
+				Assert.True(viewFactor > 0 && !float.IsInfinity(viewFactor));
+			}
+		}
+
+		[Fact]
 		public void AboutItemShowsTheVersionOfTheAssembly()
 		{
 			using (MainForm form = new MainForm())

@@ -498,8 +498,9 @@ namespace ConstructionDataManager.Blueprint
 
 			if (this.validPoints == 1)
 			{
-				// A single point has no span, so it is scaled by its larger coordinate instead.
-				viewFactor = this.panelEffective_X / Math.Max(xMax, yMax);
+				// A single point has no span, and the constructor has moved it to 0,0, so the
+				// panel's effective width shows one unit.
+				viewFactor = this.panelEffective_X;
 			}
 			else
 			{
