@@ -75,10 +75,13 @@ namespace ConstructionDataManager
 				{
 					value.ToUSFeetInch16(ref feet, ref inch, ref inch16, ref negativeZero);
 				}
-				string[] texts = { (negativeZero ? "-" : "") + (this.inchOnly ? inch : feet), inch.ToString(), inch16.ToString() };
+				string sign = negativeZero ? "-" : "";
+				string[] texts = this.inchOnly
+					? new string[] { sign + inch, inch16.ToString() }
+					: new string[] { sign + feet, inch.ToString(), inch16.ToString() };
 				for (int n = 0; n < this.fields.Length; n++)
 				{
-					this.fields[n].Text = texts[n == 0 ? 0 : n + (this.inchOnly ? 1 : 0)];
+					this.fields[n].Text = texts[n];
 				}
 			}
 		}
