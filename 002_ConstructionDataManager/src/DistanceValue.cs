@@ -399,9 +399,9 @@ namespace ConstructionDataManager
             this.feet = inch / 12; // dummy (feet - inch conversion should not take place)
             this.inch = Math.Abs (inch) % 12; // dummy
             this.inch16 = inch16;
-            // Set only when the whole-inch part is 0, so -0 in 5/16 stays distinct from +0 in
-            // 5/16.
-            this.negativeZero = (inch == 0) && negativeZero;
+            // Set when the feet part is 0 and the value is negative, so -5 in keeps its sign and
+            // -0 in 5/16 stays distinct from +0 in 5/16.
+            this.negativeZero = (this.feet == 0) && ((inch < 0) || (inch == 0 && negativeZero));
             this.floatUnit = ValueUnit.USFeetDecimal;
             this.floatValue = USInch16_to_UsFeet (inch, inch16, negativeZero);
             this.isNull = false;
@@ -590,7 +590,7 @@ namespace ConstructionDataManager
             if (this.isNull)
                 return "-";
 
-            if ((this.inch == 0) && this.negativeZero)
+            if ((this.feet == 0) && this.negativeZero)
                 return "-" + this.inch.ToString() + "•" + inch16.ToString();
 
             int inch = 12 * Math.Abs(feet) + this.inch; 
@@ -726,8 +726,6 @@ namespace ConstructionDataManager
             decimalUSFeet = Math.Abs(decimalUSFeet);
             feet = (int)decimalUSFeet;
             decimalUSFeet = decimalUSFeet - Convert.ToDouble(feet);
-            // A zero feet part cannot show a minus through its own sign, so the flag carries it.
-            negativeZero = (feet) == 0 && (feetSign < 0d);
 
             double fInch = decimalUSFeet * DistanceValue.UsFeetToUsInchFactor;
             inch = (int)fInch;
@@ -764,6 +762,9 @@ namespace ConstructionDataManager
                     feet = feet + 1;
                 }
             }
+            // A zero feet part cannot show a minus through its own sign, so the flag carries it.
+            // It is set after the carries, so -0.999 ft, which becomes -1 ft, does not keep it.
+            negativeZero = (feet) == 0 && (feetSign < 0d);
             // Only feet takes the sign; inch and inch16 stay non-negative.
             feet = feet * feetSign;
         }

@@ -716,6 +716,7 @@ namespace ConstructionDataManager
                 retVal = false;
             }
 
+            p.Dispose();
             return retVal;
         }
 
@@ -901,6 +902,7 @@ namespace ConstructionDataManager
             // cell.
             if (!this.SaveInlineEditValue(sender, false))
             {
+                this.inlineEditControl.Dispose();
                 this.StartEdit(true);
                 return;
             }
@@ -918,6 +920,7 @@ namespace ConstructionDataManager
         {
             if (!this.SaveInlineEditValue(sender, false))
             {
+                this.inlineEditControl.Dispose();
                 this.StartEdit(true);
                 return;
             }
@@ -933,6 +936,7 @@ namespace ConstructionDataManager
             {
                 // After a refused back-tab, the edit restarts with forward false so that focus
                 // stays on the editor's last field.
+                this.inlineEditControl.Dispose();
                 this.StartEdit(false);
                 return;
             }
@@ -1286,6 +1290,13 @@ namespace ConstructionDataManager
                     this.currListViewItemIndex++;
                     if (this.currListViewItemIndex >= this.listView.Items.Count)
                     {
+                        // At MaxPoints no point is appended and the edit ends, as the add buttons
+                        // refuse.
+                        if (this.listView.Items.Count >= this.maxPoints)
+                        {
+                            User32.MessageBeep(uint.MaxValue);
+                            return;
+                        }
                         this.AppendItem();
                     }
                     this.currListViewItem = this.listView.Items[this.currListViewItemIndex];
@@ -1335,9 +1346,10 @@ namespace ConstructionDataManager
                 // check. IsUnique then registers the new ID in the dictionary when it is accepted.
                 this.ListViewDictionary.Remove(pointData.PointID);
                 // An empty ID always passes, so several points may have empty IDs. A rejected ID
-                // leaves pointData and the item text unchanged.
+                // leaves pointData and the item text unchanged, and the old ID is registered again.
                 if (!this.IsUnique(ctrl.String16, this.currListViewItemIndex))
                 {
+                    this.IsUnique(pointData.PointID, this.currListViewItemIndex);
                     if (silent == false)
                     {
                         string caption = Language.GetText("E_INVALID_POINTID", "Invalid PointID");
@@ -1690,7 +1702,7 @@ namespace ConstructionDataManager
         {
             if (this.listView.Items.Count == 0)
             { 
-                return "1";
+                return IsUnique("1", -1) ? "1" : string.Empty;
             }
 
             PointData pointData = (PointData)this.listView.Items[this.listView.Items.Count - 1].Tag;

@@ -811,7 +811,7 @@ namespace ConstructionDataManager
     private void menuFile_Save_Click(object sender, System.EventArgs e)
     {
       if (this.currFullPath == null) { this.menuFile_SaveAs_Click(sender, e); return; }
-      this.editableListView.SaveToFile(this.currFullPath, this.currFileFormat);
+      if (!this.editableListView.SaveToFile(this.currFullPath, this.currFileFormat)) { return; }
       this.editableListView.IsDirty = false;
       this.UpdateCaption(true);
     }
@@ -867,6 +867,7 @@ namespace ConstructionDataManager
       bool displayDescriptor = this.generalSettings.ShowDescriptor;
       BlueprintForm blueprintView = new BlueprintForm(points, this.editableListView.GeneralSettings);
       blueprintView.ShowDialog();
+      blueprintView.Dispose();
     }
 
     private void menuFile_Popup(object sender, System.EventArgs e)

@@ -79,6 +79,7 @@ namespace ConstructionDataManager.Tests
 		[Fact]
 		public void CutAndDeleteRemoveTheSelection()
 		{
+			TestHelper.ClearRegistry();
 			using (MainForm form = new MainForm())
 			{
 				form.Show();
@@ -107,6 +108,11 @@ namespace ConstructionDataManager.Tests
 				EditableListView list = TestHelper.ListWith(pair[0] + "\t1\t2\r\n");
 				Assert.Equal(pair[1], TestHelper.Call(list, "CreateNextPointID"));
 			}
+			EditableListView empty = new EditableListView(new Form());
+			TestHelper.Call(empty, "AppendItem");
+			object[] args = { "1\t5\t6\r\n", 0 };
+			TestHelper.Call(empty, "AppendPointsFromText", args);
+			Assert.Equal(1, args[1]);
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using ConstructionDataManager.Blueprint;
 using ConstructionDataManager.Helper;
@@ -75,6 +76,40 @@ namespace ConstructionDataManager.Tests
 			Assert.Equal("Invalid PointID", message);
 			Assert.Equal("", File.ReadAllText(path));
 			Assert.True(TestHelper.Get<ListView>(list, "listView").Items[1].Selected);
+
+			using (MainForm form = new MainForm())
+			{
+				list = TestHelper.Get<EditableListView>(form, "editableListView");
+				DisplayUnit unit = DisplayUnit.Metre;
+				list.OpenFromFile(TestHelper.TempFile(".txt", "P1\t1\t2\r\n\t3\t4\r\n"), FileFormat.Text, ref unit, true);
+				typeof(MainForm).GetField("currFullPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, path);
+				TestHelper.WhenDialog(box => box.Close());
+				TestHelper.Call(form, "menuFile_Save_Click", null, null);
+				Assert.True(list.IsDirty);
+			}
+		}
+
+		[Fact]
+		public void InlineIDEditRefusesARepeatedID()
+		{
+			EditableListView list = TestHelper.ListWith("P1\t1\t2\r\nP2\t3\t4\r\n");
+			Form host = new Form();
+			host.Controls.Add(list);
+			host.Show();
+			TestHelper.Call(list, "btnAppend_Click", null, null);
+			InlineEditString16 editor = TestHelper.Get<InlineEditString16>(list, "inlineEditControl");
+			Assert.Equal("P3", editor.String16);
+			editor.String16 = "P1";
+			TestHelper.WhenDialog(box => box.Close());
+			TestHelper.Call(list, "inlineEditControl_OKClick", editor, System.EventArgs.Empty);
+			Assert.True(editor.IsDisposed);
+			Assert.Equal("P3", TestHelper.Get<InlineEditString16>(list, "inlineEditControl").String16);
+			TestHelper.Get<InlineEditString16>(list, "inlineEditControl").Dispose();
+
+			object[] args = { "P3\t5\t6\r\n", 0 };
+			TestHelper.Call(list, "AppendPointsFromText", args);
+			Assert.Equal(1, args[1]);
+			host.Dispose();
 		}
 
 		[Fact]
@@ -160,11 +195,16 @@ namespace ConstructionDataManager.Tests
 			fields[1].Text = "3";
 			fields[2].Text = "8";
 			Assert.Equal(-0.292, feet.DistanceValue.ToUSFeet(), 9);
+			feet.DistanceValue = new DistanceValue(DisplayUnit.USFeetDecimal, -0.999);
+			Assert.Equal(new string[] { "-1", "0", "0" }, new string[] { fields[0].Text, fields[1].Text, fields[2].Text });
 
 			InlineEditFeetInch16Form inch = new InlineEditFeetInch16Form(true);
 			inch.DistanceValue = new DistanceValue(DisplayUnit.USFeetDecimal, -2.5);
 			fields = TestHelper.Get<TextBox[]>(inch, "fields");
 			Assert.Equal(new string[] { "-30", "0" }, new string[] { fields[0].Text, fields[1].Text });
+			fields[0].Text = "-5";
+			Assert.Equal("-5•0", inch.DistanceValue.ToUSInch16String());
+			Assert.Equal("-5•8", new DistanceValue(DisplayUnit.Metre, -0.14).ToUSInch16String());
 			fields[1].Text = "16";
 			Assert.Null(inch.DistanceValue);
 			fields[0].Text = "";

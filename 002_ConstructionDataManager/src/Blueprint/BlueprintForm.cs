@@ -571,6 +571,13 @@ namespace ConstructionDataManager.Blueprint
 			if (disposing && components != null)
 				components.Dispose();
 			base.Dispose(disposing);
+			if (disposing)
+			{
+				this.blueprintBrush.Dispose();
+				this.blueprintPen.Dispose();
+				this.pointdescriptorFont.Dispose();
+				this.northArrow.Dispose();
+			}
 		}
 
 		#region Vom Windows Form-Designer generierter Code

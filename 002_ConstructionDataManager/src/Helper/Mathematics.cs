@@ -16,8 +16,8 @@ namespace ConstructionDataManager.Helper
 		/// <returns></returns>
 		public static double RoundDouble(double dValue, double dRoundTo)
 		{
-			// A negative step returns the value unchanged.
-			if (dRoundTo < 0) return dValue;
+			// A step of zero or below returns the value unchanged.
+			if (dRoundTo <= 0) return dValue;
 			double signum= (dValue >= 0) ? 1 : -1;
 			// This rounds half away from zero in multiples of dRoundTo. With a step of 1.0, 2.5
 			// gives 3 and -2.5 gives -3. With a step of 0.5, 1.26 gives 1.5.
