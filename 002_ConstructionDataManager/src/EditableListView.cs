@@ -902,7 +902,6 @@ namespace ConstructionDataManager
             // cell.
             if (!this.SaveInlineEditValue(sender, false))
             {
-                this.inlineEditControl.Dispose();
                 this.StartEdit(true);
                 return;
             }
@@ -920,7 +919,6 @@ namespace ConstructionDataManager
         {
             if (!this.SaveInlineEditValue(sender, false))
             {
-                this.inlineEditControl.Dispose();
                 this.StartEdit(true);
                 return;
             }
@@ -936,7 +934,6 @@ namespace ConstructionDataManager
             {
                 // After a refused back-tab, the edit restarts with forward false so that focus
                 // stays on the editor's last field.
-                this.inlineEditControl.Dispose();
                 this.StartEdit(false);
                 return;
             }
@@ -1129,6 +1126,12 @@ namespace ConstructionDataManager
             // Clearing the selection means the final EnableDisable disables the insert buttons
             // while an editor is open, since they need exactly one selected item.
             this.DeselectAll();
+
+            // An editor still open, as after a refused save, is replaced by the new one.
+            if (this.inlineEditControl != null)
+            {
+                this.inlineEditControl.Dispose();
+            }
 
             WinUser.RECT rect = new WinUser.RECT();
             User32.ListView_GetSubItemRect(this.listView.Handle, this.currListViewItemIndex, this.currListViewSubItemIndex, 2, ref rect);
