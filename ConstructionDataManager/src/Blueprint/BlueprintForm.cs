@@ -91,26 +91,26 @@ namespace ConstructionDataManager.Blueprint
 				pointList.Add(point.Clone());
 
 			// Finds the smallest east and north in metres over the complete points.
-			int b = 0;
-			double c = 0, d = 0;
+			int completePoints = 0;
+			double minEast = 0, minNorth = 0;
 			foreach (PointData point in this.pointList)
 			{
 				if (point.East.IsNull == true ||  point.North.IsNull == true)
 					continue;
-				b++;
-				if (b == 1)
+				completePoints++;
+				if (completePoints == 1)
 				{
-					c = point.East.ToMetre();
-					d = point.North.ToMetre();
+					minEast = point.East.ToMetre();
+					minNorth = point.North.ToMetre();
 				}
 				else
 				{
-					c = Math.Min(c, point.East.ToMetre());
-					d = Math.Min(d, point.North.ToMetre());
+					minEast = Math.Min(minEast, point.East.ToMetre());
+					minNorth = Math.Min(minNorth, point.North.ToMetre());
 				}
 			}
 
-			double e = 0;
+			double shifted = 0;
 
 			// Moves each complete point so that the minimum east and north become 0. This runs
 			// before generalSettings is replaced below, so SetValue uses the DisplayUnit of the
@@ -119,12 +119,12 @@ namespace ConstructionDataManager.Blueprint
 			{
 				if (point.East.IsNull == true || point.North.IsNull == true)
 					continue;
-				e = point.East.ToMetre();
-				e -= c;
-				point.East.SetValue(generalSettings.DisplayUnit, e);
-				e = point.North.ToMetre();
-				e -= d;
-				point.North.SetValue(generalSettings.DisplayUnit, e);
+				shifted = point.East.ToMetre();
+				shifted -= minEast;
+				point.East.SetValue(generalSettings.DisplayUnit, shifted);
+				shifted = point.North.ToMetre();
+				shifted -= minNorth;
+				point.North.SetValue(generalSettings.DisplayUnit, shifted);
 			}
 
 			this.generalSettings = general_settings;
@@ -293,11 +293,11 @@ namespace ConstructionDataManager.Blueprint
 					int offset_y = 2;
 					if (this.checkBoxDescriptor.Checked == false)
 						offset_y = 1;
-					e.Graphics.DrawString(point.PointID, this.pointdescriptorFont, this.blueprintBrush, float_x * viewFactor, float_y * viewFactor - (float)(offset_y * this.pointdescriptorFont.GetHeight() + 5));
+					e.Graphics.DrawString(point.PointID, this.pointdescriptorFont, this.blueprintBrush, float_x * viewFactor, float_y * viewFactor - (offset_y * this.pointdescriptorFont.GetHeight() + 5));
 				}
 
 				if (this.checkBoxDescriptor.Checked == true)
-					e.Graphics.DrawString(point.Descriptor, this.pointdescriptorFont, this.blueprintBrush, float_x * viewFactor, float_y * viewFactor - (float)(1 * this.pointdescriptorFont.GetHeight() + 5));
+					e.Graphics.DrawString(point.Descriptor, this.pointdescriptorFont, this.blueprintBrush, float_x * viewFactor, float_y * viewFactor - (1 * this.pointdescriptorFont.GetHeight() + 5));
 			}
 		}
 
