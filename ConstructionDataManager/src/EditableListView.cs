@@ -111,7 +111,7 @@ namespace ConstructionDataManager
         /// <summary>German-style number format info.</summary>
         static NumberFormatInfo germanFI = null;
 
-        #region Drag and drop constants
+        #region DXF converter constants
 
         private const int ID_DXFCP_ERROR_SUCCESS             =    0;
         private const int ID_DXFCP_ERROR_CANCELLED           = 1223;
@@ -539,7 +539,7 @@ namespace ConstructionDataManager
                     // in.
                     if (ConvertDxfFileToTextFile(dxfFileName, textFileName))
                     {
-                        DeleteUniqueEntryFromFile(textFileName);
+                        DeleteDuplicateEntriesFromFile(textFileName);
                         using (StreamReader stream = new StreamReader(textFileName))
                         {
                             string text = stream.ReadToEnd();
@@ -1063,7 +1063,7 @@ namespace ConstructionDataManager
         /// <returns>Returns the new list view item.</returns>
         private ListViewItem CreateNewItem(PointData pointData)
         {
-            ListViewItem listViewItem = new ListViewItem(pointData.PointID.ToString());
+            ListViewItem listViewItem = new ListViewItem(pointData.PointID);
             listViewItem.Tag = pointData;
             // Every item gets all four subitems, whichever columns are visible. The Refresh
             // methods can then index any column slot without range checks.
@@ -1757,10 +1757,10 @@ namespace ConstructionDataManager
                 return string.Empty;
             }
 
-            string newword = string.Empty;
+            string newPointID = string.Empty;
             if (startPos > 0)
             {
-                newword = pointData.PointID.Substring(0, startPos);
+                newPointID = pointData.PointID.Substring(0, startPos);
             }
 
             // Builds a format such as "{0:#000}" so the new number keeps at least the old digit
@@ -1771,12 +1771,12 @@ namespace ConstructionDataManager
                 strFormat += "0";
             }
             strFormat += "}";
-            newword += string.Format(strFormat, nextNum + 1);
+            newPointID += string.Format(strFormat, nextNum + 1);
             // If the generated ID is already in use, the new point gets an empty ID. This call
             // also registers the ID, so AppendItem's point is already tracked.
-            if (IsUnique(newword, -1))
+            if (IsUnique(newPointID, -1))
             {
-                return newword;
+                return newPointID;
             }
 
             return string.Empty;
@@ -1968,7 +1968,7 @@ namespace ConstructionDataManager
                 int numFeet = 0;
 
                 // this loop checks if it is to be meters or feet
-                ArrayList newArray = new ArrayList(lines.Count);
+                ArrayList pointLines = new ArrayList(lines.Count);
                 // First pass: parses every line, carries descriptors forward and counts units.
                 // Points are only appended after the whole file has decided between metre and
                 // feet.
@@ -2018,7 +2018,7 @@ namespace ConstructionDataManager
                         }
                     }
 
-                    newArray.Add(lineDataGSI);
+                    pointLines.Add(lineDataGSI);
 
                     // Each point casts three votes, one per coordinate, and values marked null
                     // still vote by their unit flag.
@@ -2063,7 +2063,7 @@ namespace ConstructionDataManager
                     defaultDisplayUnit = DisplayUnit.USFeetDecimal;
                 }
 
-                foreach (LineDataGSI lineDataGSI in newArray)
+                foreach (LineDataGSI lineDataGSI in pointLines)
                 {
                     if (this.listView.Items.Count >= this.maxPoints)
                     {
@@ -2213,7 +2213,7 @@ namespace ConstructionDataManager
             // Space-delimited lines are split on single spaces, so padding produces empty tokens
             // that must be dropped. Because text is split on '\r' only, a lone "\n" token can also
             // appear and is dropped too.
-            if (delimiter[0] == (char)' ')
+            if (delimiter[0] == ' ')
             {
                 ArrayList list = new ArrayList(lines.Length);
                 foreach (string val in lines)
@@ -2379,35 +2379,35 @@ namespace ConstructionDataManager
                 switch (displayUnit)
                 {
                     case DisplayUnit.Metre:
-                        if (val < -99999999.999 || val > 99999999.999)
+                        if (val < DistanceValue.MinMetre || val > DistanceValue.MaxMetre)
                         {
                             return new DistanceValue();
                         }
                         break;
 
                     case DisplayUnit.Millimetre:
-                        if (val < -99999999999.0 || val > 99999999999.0)
+                        if (val < DistanceValue.MinMillimetre || val > DistanceValue.MaxMillimetre)
                         {
                             return new DistanceValue();
                         }
                         break;
 
                     case DisplayUnit.USFeetDecimal:
-                        if (val < -99999999.99 || val > 99999999.99)
+                        if (val < DistanceValue.MinUsFeetDecimal || val > DistanceValue.MaxUsFeetDecimal)
                         {
                             return new DistanceValue();
                         }
                         break;
 
                     case DisplayUnit.USInchDecimal:
-                        if (val < -999999999.99 || val > 999999999.99)
+                        if (val < DistanceValue.MinUsInchDecimal || val > DistanceValue.MaxUsInchDecimal)
                         {
                             return new DistanceValue();
                         }
                         break;
 
                     case DisplayUnit.IntFeetDecimal:
-                        if (val < -99999999.99 || val > 99999999.99)
+                        if (val < DistanceValue.MinIntFeetDecimal || val > DistanceValue.MaxIntFeetDecimal)
                         {
                             return new DistanceValue();
                         }
@@ -2680,7 +2680,7 @@ namespace ConstructionDataManager
         /// for example, point 11 is the same as point 21. Therefore to import properly we
         /// need to get rid of the duplicates. 
         /// </summary>
-        private void DeleteUniqueEntryFromFile(string inFilename)
+        private void DeleteDuplicateEntriesFromFile(string inFilename)
         {
             // Keys are the text from the first tab onward, so the whole line except the point ID
             // is compared. "11\t1.0\t2.0" and "21\t1.0\t2.0" keep only the first line.

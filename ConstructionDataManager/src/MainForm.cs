@@ -553,22 +553,22 @@ namespace ConstructionDataManager
     /// </summary>
     public void UpdateCaption(bool enableDisplayContype)
     {
-      string strFilename = "";
-      strFilename += this.currFilename != null ? this.currFilename : this.emptyFilename;
-      if (this.editableListView.IsDirty) { strFilename += " " + this.fileChanged; }
-      this.toolStripStatusFile.Text = strFilename;
-      strFilename = Language.GetText("SET_UNIT", "Unit") + ": ";
+      string statusText = "";
+      statusText += this.currFilename != null ? this.currFilename : this.emptyFilename;
+      if (this.editableListView.IsDirty) { statusText += " " + this.fileChanged; }
+      this.toolStripStatusFile.Text = statusText;
+      statusText = Language.GetText("SET_UNIT", "Unit") + ": ";
       switch (generalSettings.DisplayUnit)
       {
         case DisplayUnit.Metre:
-        case DisplayUnit.Millimetre: { strFilename += this.abbrMetre; break; }
+        case DisplayUnit.Millimetre: { statusText += this.abbrMetre; break; }
         case DisplayUnit.USFeetInch16:
         case DisplayUnit.USFeetDecimal:
         case DisplayUnit.USInch16:
-        case DisplayUnit.USInchDecimal: { strFilename += this.abbrUSFeetDecimal; break; }
-        case DisplayUnit.IntFeetDecimal: { strFilename += this.abbrIntFeetDecimal; break; }
+        case DisplayUnit.USInchDecimal: { statusText += this.abbrUSFeetDecimal; break; }
+        case DisplayUnit.IntFeetDecimal: { statusText += this.abbrIntFeetDecimal; break; }
       }
-      this.toolStripStatusUnits.Text = strFilename;
+      this.toolStripStatusUnits.Text = statusText;
     }
 
     /// <summary>
@@ -610,7 +610,7 @@ namespace ConstructionDataManager
     /// or the save succeeded. Returns false on Cancel or when the save dialog is abandoned. Saving
     /// from here always offers only the GSI filter.
     /// </summary>
-    private bool ListviewIsDirty()
+    private bool ListviewMayBeDropped()
     {
       if (this.editableListView.IsDirty)
       {
@@ -746,12 +746,12 @@ namespace ConstructionDataManager
     /// </summary>
     private void MainForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
     {
-      if (this.ListviewIsDirty() == false) { e.Cancel = true; return; }
+      if (this.ListviewMayBeDropped() == false) { e.Cancel = true; return; }
     }
 
     private void menuFile_New_Click(object sender, System.EventArgs e)
     {
-      if (!this.ListviewIsDirty()) { return; }
+      if (!this.ListviewMayBeDropped()) { return; }
       this.editableListView.Clear();
       this.currFullPath = null;
       this.currFilename = null;
@@ -760,7 +760,7 @@ namespace ConstructionDataManager
 
     private void menuFile_Open_Click(object sender, System.EventArgs e)
     {
-      if (!this.ListviewIsDirty()) { return; }
+      if (!this.ListviewMayBeDropped()) { return; }
 
       OpenFileDialog dlg = new OpenFileDialog();
 
@@ -824,7 +824,7 @@ namespace ConstructionDataManager
 
     private void menuFile_Download_Click(object sender, System.EventArgs e)
     {
-      if (!this.ListviewIsDirty()) { return; }
+      if (!this.ListviewMayBeDropped()) { return; }
       this.editableListView.Clear();
       this.currFullPath = null;
       this.currFilename = null;
@@ -862,9 +862,6 @@ namespace ConstructionDataManager
       if (!this.editableListView.ValidateAllPointID()) { return; }
       if (this.editableListView.ItemsCount == 0) { return; }
       ArrayList points = this.editableListView.GetAllPointData();
-      DisplayUnit displayValue = this.editableListView.GeneralSettings.DisplayUnit;
-      CoordOrder displayOrder = this.editableListView.GeneralSettings.CoordOrder;
-      bool displayDescriptor = this.generalSettings.ShowDescriptor;
       BlueprintForm blueprintView = new BlueprintForm(points, this.editableListView.GeneralSettings);
       blueprintView.ShowDialog();
       blueprintView.Dispose();
@@ -993,7 +990,7 @@ namespace ConstructionDataManager
     /// </summary>
     private void ImportFile(string fileFilter)
     {
-      if (this.ListviewIsDirty() == false) { return; }
+      if (this.ListviewMayBeDropped() == false) { return; }
 
       OpenFileDialog dlg = new OpenFileDialog();
       dlg.Filter = fileFilter;
