@@ -133,8 +133,7 @@ namespace ConstructionDataManager
     {
       try
       {
-				// Same address as Constants.aboutHomepage; keep both in step.
-				Process.Start("http://www.instruments.example/builder");
+				Process.Start(Constants.aboutHomepage);
       }
       catch(Exception ec)
 			{

@@ -106,21 +106,21 @@ namespace ConstructionDataManager
 						// divider 1000 gives 12.345. A non-numeric value throws and is not caught
 						// here.
 						data.east = System.Convert.ToDouble(line.Substring(nStart + 6, nDataLen + 1));
-						data.east /= (double)nDivider;
+						data.east /= nDivider;
 						data.eastIsMeter = bMeters;
 						break;
  					case "82":
 					case "85":
 						data.northIsNull = false;
 						data.north = System.Convert.ToDouble(line.Substring(nStart + 6, nDataLen + 1));
-						data.north /= (double)nDivider;
+						data.north /= nDivider;
 						data.northIsMeter = bMeters;
 						break;
 					case "83":
 					case "86":
 						data.heightIsNull = false;
 						data.height = System.Convert.ToDouble(line.Substring(nStart + 6, nDataLen + 1));
-						data.height /= (double)nDivider;
+						data.height /= nDivider;
 						data.heightIsMeter = bMeters;
 						break;
 					case "71":

@@ -127,19 +127,19 @@ namespace ConstructionDataManager.Helper
 			}
 
 			// get the text from the hashtable
-			string text2 = (string)currHashtable[textName];
+			string foundText = (string)currHashtable[textName];
 			// A missing ID is only logged to the console; the default text is still returned
 			// below.
-			if (text2 == null)
+			if (foundText == null)
 			{	// the text was not found
 				System.Console.WriteLine("Text ID:" + textName + 
 					" not found! default:" + defaultText + " in " + currLanguage);
 			}
 			// check if we have a valid text
-			if ((text2 != null) && (text2.Length > 0))
+			if ((foundText != null) && (foundText.Length > 0))
 			{	// set the text
 				// An ID that is present but has empty text also falls back to the default.
-				return text2;
+				return foundText;
 			}
 			// return the default text
 			return defaultText;
