@@ -2582,7 +2582,7 @@ namespace ConstructionDataManager
         /// <param name="distanceValue">The distance value.</param>
         /// <param name="displayUnit">The display unit.</param>
         /// <returns>Returns a string.</returns>
-        private string DistanceValueToStringGSI(DistanceValue distanceValue, DisplayUnit displayUnit, bool US_FT, string padding)
+        private string DistanceValueToStringGSI(DistanceValue distanceValue, DisplayUnit displayUnit, bool US_FT, string wordPrefix)
         {
             if (distanceValue.IsNull == true)
             {
@@ -2590,20 +2590,20 @@ namespace ConstructionDataManager
             }
 
             // the value in the unit written to the file
-            double metreVal = 0.0;
+            double fileValue = 0.0;
             // US feet are used unless the display is international feet and US_FT is false.
             // SaveToFile passes false, so an international-feet display saves international feet.
             if (displayUnit == DisplayUnit.Metre)
             {
-                metreVal = distanceValue.ToMetre();
+                fileValue = distanceValue.ToMetre();
             }
             else if (US_FT == true || displayUnit != DisplayUnit.IntFeetDecimal)
             {
-                metreVal = distanceValue.ToUSFeet();
+                fileValue = distanceValue.ToUSFeet();
             }
             else
             {
-                metreVal = distanceValue.ToIntFeet();
+                fileValue = distanceValue.ToIntFeet();
             }
 
 
@@ -2613,37 +2613,37 @@ namespace ConstructionDataManager
             // second ten-fold step follows. Example: 12.345 m gives 12345 with code "0". 12.3456 m
             // gives 123456 with code "6". 1.23456 m goes 1234.56, then 12345.6, then 123456 with
             // code "8".
-            double metreVal1000 = Math.Abs(metreVal * 1000.0);
+            double fileValue1000 = Math.Abs(fileValue * 1000.0);
 
             // All numbers after 1000-metre input has to be erased.
             // Metre has priority. US-Feet has no fractions on above. 
-            if (Mathematics.RoundToInt(metreVal1000) != metreVal1000)
+            if (Mathematics.RoundToInt(fileValue1000) != fileValue1000)
             {
                 // The test compares doubles exactly, so a value that looks exact can miss a whole
                 // number by a rounding error and take the finer code. The length is unchanged:
                 // 12.345 m may be written as 123450 with code "6" instead of 12345 with code "0".
                 // Feet stop after this single step, and any remaining fraction is lost in the
                 // rounding below.
-                metreVal1000 *= 10.0;
+                fileValue1000 *= 10.0;
                 unitCode = displayUnit == DisplayUnit.Metre ? "6" : "7";	// 1- 0.1mm or 1/10,000th Feet
-                if (Mathematics.RoundToInt(metreVal1000) != metreVal1000 && 
+                if (Mathematics.RoundToInt(fileValue1000) != fileValue1000 && 
                     displayUnit == DisplayUnit.Metre)
                 {
-                    metreVal1000 *= 10.0;
+                    fileValue1000 *= 10.0;
                     unitCode = "8";     // 1- 0.01mm
                 }
             }
 
             // The magnitude is zero-padded to at least 16 digits. The sign comes from the unscaled
-            // value, so -0.5 m is written as padding + "0-0000000000000500 ".
-            string number = Convert.ToString(Mathematics.RoundToInt(metreVal1000));
-            if (metreVal < 0.0)
+            // value, so -0.5 m is written as wordPrefix + "0-0000000000000500 ".
+            string number = Convert.ToString(Mathematics.RoundToInt(fileValue1000));
+            if (fileValue < 0.0)
             {
-                return padding + unitCode + "-" + number.PadLeft(16, '0') + " ";
+                return wordPrefix + unitCode + "-" + number.PadLeft(16, '0') + " ";
             }
             else
             {
-                return padding + unitCode + "+" + number.PadLeft(16, '0') + " ";
+                return wordPrefix + unitCode + "+" + number.PadLeft(16, '0') + " ";
             }
         }
 
